@@ -362,7 +362,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour {
 
 	static IEnumerator InterstitialDone()
 	{
-		yield return new WaitForSeconds(1.0f);
+		yield return new WaitForSecondsRealtime(1.0f);
 
 		//Resume the game
 		AudioListener.pause = false;
