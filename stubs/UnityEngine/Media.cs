@@ -8,11 +8,14 @@ namespace UnityEngine
 
 	public class Canvas : Behaviour { }
 
+	/// A sound that does not loop lasts one second.
 	public class AudioSource : Behaviour
 	{
-		public bool isPlaying { get; private set; }
-		public void Play() => isPlaying = true;
-		public void Stop() => isPlaying = false;
+		public bool loop;
+		float until = -1;
+		public bool isPlaying => loop ? until >= 0 : Time.realtimeSinceStartup < until;
+		public void Play() => until = Time.realtimeSinceStartup + 1;
+		public void Stop() => until = -1;
 	}
 
 	public static class AudioListener

@@ -184,8 +184,8 @@ namespace UnityEngine
 			foreach (var r in routines.ToList())
 			{
 				if (r.stopped || r.frame == Time.frameCount || !gameObject.activeInHierarchy) continue;
-				if (r.wait is WaitForSeconds && Time.time < r.until) continue;
-				if (r.wait is WaitForSecondsRealtime && Time.realtimeSinceStartup < r.until) continue;
+				if (r.wait is WaitForSeconds && Time.time < r.until - 1e-4f) continue;
+				if (r.wait is WaitForSecondsRealtime && Time.realtimeSinceStartup < r.until - 1e-4f) continue;
 				Step(r);
 			}
 		}
