@@ -21,13 +21,13 @@ namespace GoogleMobileAds.Api
 		{
 			Engine.Later(() =>
 			{
-				if (Environment.GetEnvironmentVariable("AD_NO_FILL") != null)
+				loaded = Environment.GetEnvironmentVariable("AD_NO_FILL") == null;
+				if (!loaded)
 				{
 					Engine.Print("Ad: rewarded video failed to load");
 					OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No fill" });
 					return;
 				}
-				loaded = true;
 				OnAdLoaded?.Invoke(this, EventArgs.Empty);
 			});
 		}
