@@ -25,7 +25,6 @@ namespace UnityEngine
 		public static void Destroy(Object obj)
 		{
 			if (obj is GameObject go) go.pendingDestroy = true;
-			else if (obj is Component c) c.gameObject.pendingDestroy = true;
 		}
 
 		public static void DontDestroyOnLoad(Object obj) => ((obj as Component)?.gameObject ?? (GameObject)obj).transform.root.gameObject.persistent = true;

@@ -22,7 +22,7 @@ namespace UnityEngine
 		public static void Log(object message) => Engine.Print(message?.ToString());
 	}
 
-	public enum KeyCode { None, Escape, Space, Return, UpArrow, DownArrow, LeftArrow, RightArrow }
+	public enum KeyCode { None, Escape }
 
 	public static class Input
 	{
@@ -64,31 +64,28 @@ namespace UnityEngine
 			values.Clear();
 			if (!File.Exists(path)) return;
 			foreach (var parts in File.ReadAllLines(path).Select(l => l.Split('\t')).Where(p => p.Length == 3))
-				values[parts[1]] = parts[0] == "i" ? int.Parse(parts[2]) : parts[0] == "f" ? float.Parse(parts[2], CultureInfo.InvariantCulture) : (object)parts[2];
+				values[parts[1]] = parts[0] == "i" ? int.Parse(parts[2]) : (object)float.Parse(parts[2], CultureInfo.InvariantCulture);
 		}
 
 		static void Set(string key, object value)
 		{
 			values[key] = value;
 			if (file != null)
-				File.WriteAllLines(file, values.Select(kv => (kv.Value is int ? "i" : kv.Value is float ? "f" : "s") + "\t" + kv.Key + "\t" + Convert.ToString(kv.Value, CultureInfo.InvariantCulture)));
+				File.WriteAllLines(file, values.Select(kv => (kv.Value is int ? "i" : "f") + "\t" + kv.Key + "\t" + Convert.ToString(kv.Value, CultureInfo.InvariantCulture)));
 		}
 
 		static T Get<T>(string key, T defaultValue) => values.TryGetValue(key, out var v) && v is T t ? t : defaultValue;
 		public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
 		public static float GetFloat(string key, float defaultValue = 0) => Get(key, defaultValue);
-		public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
 		public static void SetInt(string key, int value) => Set(key, value);
 		public static void SetFloat(string key, float value) => Set(key, value);
-		public static void SetString(string key, string value) => Set(key, value);
 	}
 
 	/// A GET made at once. The address asked is the setting WWW_ADDRESS (a server on this machine), never the
 	/// one the game names; unset, the device has no connection.
 	public class WWW
 	{
-		public string error, text;
-		public bool isDone = true;
+		public string error;
 
 		public WWW(string url)
 		{
@@ -98,7 +95,6 @@ namespace UnityEngine
 			{
 				using var client = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
 				var response = client.GetAsync(address).Result;
-				text = response.Content.ReadAsStringAsync().Result;
 				if (!response.IsSuccessStatusCode) error = ((int)response.StatusCode).ToString();
 			}
 			catch (Exception e) { error = e.GetBaseException().Message; }
