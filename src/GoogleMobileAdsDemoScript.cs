@@ -437,7 +437,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour {
 
 		AudioListener.pause = false;
 
-		OnRewardedCompleted ();
+		if (OnRewardedCompleted != null) OnRewardedCompleted ();
 
 		RequestRewarded();
 	}

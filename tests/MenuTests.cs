@@ -85,6 +85,7 @@ public class MenuTests : Play
 		Assert.Equal(("locked", "00:15"), (this["FreeCoinB"], this["TimeText"]));
 		Do("click Play_Click", "wait 15");
 		Assert.Equal(("interactable", null), (this["FreeCoinB"], this["TimeText"]));
+		Assert.DoesNotContain(Engine.Log, l => l.Contains("Exception: "));
 	}
 
 	[Fact]
