@@ -58,8 +58,8 @@ public class CarDriver : MonoBehaviour
                         if (hitpos > 20)
                         {
                             // The bus must face within 20 degrees either side of the stand; for
-                            // example, a stand at 90 accepts 71 to 109.
-                            if (carpos > hitpos - 20 && carpos < hitpos + 20)
+                            // example, a stand at 90 accepts 71 to 109, and one at 350 also 0 to 9.
+                            if (carpos > hitpos - 20 && carpos < hitpos + 20 || carpos < hitpos - 340)
                             {
                                 // The bar only fills when this stand's index matches the current
                                 // checkpoint; otherwise the clear-checkpoint prompt is shown.
@@ -82,7 +82,8 @@ public class CarDriver : MonoBehaviour
                         }
                         else
                         {
-                            if (carpos > hitpos - 20 || carpos < hitpos + 20)
+                            // Near 0 the range wraps: a stand at 10 accepts 351 to 359 and 0 to 29.
+                            if (carpos > hitpos + 340 || carpos < hitpos + 20)
                             {
                                 if (Level.CheckCheckpoints[Count] == Level.CurrentCheckPoint)
                                 {
@@ -109,9 +110,9 @@ public class CarDriver : MonoBehaviour
                     {
                         int hitpos = (int)WheelHitFL.collider.gameObject.transform.parent.transform.localEulerAngles.y;
                         int carpos = (int)this.transform.localEulerAngles.y;
-                        if (hitpos < 0)
+                        if (hitpos > 20)
                         {
-                            if (carpos > hitpos - 20 && carpos < hitpos + 20)
+                            if (carpos > hitpos - 20 && carpos < hitpos + 20 || carpos < hitpos - 340)
                             {
                                 if (Level.CheckCheckpoints[Count] == Level.CurrentCheckPoint)
                                 {
@@ -129,7 +130,7 @@ public class CarDriver : MonoBehaviour
                         }
                         else
                         {
-                            if (carpos > hitpos - 20 || carpos < hitpos + 20)
+                            if (carpos > hitpos + 340 || carpos < hitpos + 20)
                             {
                                 if (Level.CheckCheckpoints[Count] == Level.CurrentCheckPoint)
                                 {

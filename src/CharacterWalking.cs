@@ -462,9 +462,9 @@ public class CharacterWalking : MonoBehaviour
 	
 	
 	public void TriggerEnter(){
-		// Only pedestrians still able to die pause; WalkStop records that this pause, not another
-		// mode, stopped the walk.
-		if(Reset){
+		// Only walking pedestrians still able to die pause; WalkStop records that this pause, not
+		// another mode, stopped the walk.
+		if(Reset && Walk){
 			Walk=false;		
 			WalkStop=true;		
 			GetComponent<Animation>().CrossFade ("Idle");

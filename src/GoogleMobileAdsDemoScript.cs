@@ -126,6 +126,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour {
 
 	public void ShowBannerAdsTop()
 	{
+		if (bannerViewTop == null) RequestBannerTop ();
 		bannerViewTop.Show ();
 	}
 
@@ -136,7 +137,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour {
 
 	public void HideBannerTop()
 	{
-		bannerViewTop.Hide ();
+		if (bannerViewTop != null) bannerViewTop.Hide ();
 	}
 
 	public void Show_I()

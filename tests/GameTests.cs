@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -60,6 +61,14 @@ public class GameTests : Play
 		Do("drive 10", "wait 5", "drive 0", "wait 0.5", "turn 180", "wait 0.2");
 		Assert.Equal(("shown", "false"), (this["turn around"], this["held"]));
 		Assert.InRange(Number("loading"), 0.1f, 0.3f);
+		// Level 3 faces 0: turned the wrong way there too; then its stand turned to 350 takes the bus at 0.
+		PlayerPrefs.SetInt("unlockLevel", 3);
+		Do("click HomeClick", "click LevelClick 3", "click StartClick", "drive 10", "wait 5", "drive 0", "wait 0.5", "turn 180", "wait 0.2");
+		Assert.Equal(("shown", "false"), (this["turn around"], this["held"]));
+		Do("click RestartClick");
+		Engine.Objects.First(o => o.name == "Pad" && o.tag == "TakePassenger").transform.parent.localRotation = Quaternion.Euler(0, 350, 0);
+		Do("drive 10", "wait 5", "drive 0", "wait 1");
+		Assert.Equal(("hidden", "true"), (this["turn around"], this["loading shown"]));
 	}
 
 	[Fact]
@@ -73,7 +82,9 @@ public class GameTests : Play
 	public void AtTheDropStandThePassengersWalkOutAndTheLastDropWins()
 	{
 		PickUp();
-		Do("drive 10", "wait 6", "drive 0", "wait 4");
+		Do("drive 10", "wait 6", "drive 0", "wait 0.5", "turn 180", "wait 2");
+		Assert.Equal(("shown", "false", "0"), (this["turn around"], this["held"], this["loading"]));
+		Do("turn 180", "wait 4");
 		Assert.StartsWith("Walk_From_Bus active", this["passenger 2"]);
 		Do("wait 8");
 		Assert.StartsWith("Walk_From_Bus inactive", this["passenger 1"]);
@@ -159,6 +170,15 @@ public class GameTests : Play
 		female.speed = 0;
 		Do("wait 10");
 		Assert.Equal(start, female.transform.position);
+		// Standing idle, she stays so when the bus comes up to her and goes.
+		female.CheckMode(CharacterWalking.Character_Mode.Idle);
+		var bus = GameObject.FindGameObjectWithTag("Player").transform;
+		Do("drive 0");
+		bus.position = start + Vector3.right * 2.5f;
+		Do("wait 0.1");
+		bus.position = start + Vector3.right * 20;
+		Do("wait 0.1");
+		Assert.Equal(("false", "true"), (this["female walking"], this["female alive"]));
 	}
 
 	[Fact]

@@ -11,6 +11,9 @@ public class MenuTests : Play
 		Assert.DoesNotContain("Ad: banner shown", Engine.Log);
 		Do("wait 0.1");
 		Assert.Contains("Ad: banner shown", Engine.Log);
+		Do("click ShowBannerAdsTop", "click HideBannerTop");
+		Assert.Equal(2, Engine.Log.Count(l => l == "Ad: banner shown"));
+		Assert.DoesNotContain(Engine.Log, l => l.Contains("Exception: "));
 		Do("click Play_click", "click BrakePlusClick", "click UpgradeYesClick");
 		Game.Boot(prefs);
 		Assert.Equal(("200", "playing"), (this["CoinBox"], this["music"]));
