@@ -244,11 +244,11 @@ public class Level : MonoBehaviour
 		if(Char_Num>=TotalCharacters){//If Char_Num >= Total Characters
 			// Once every spawned passenger is aboard, the bus body is made non-kinematic and the
 			// door animation runs in reverse from its end, closing it.
-			Rigidbody ThePlayer=((Transform)GetComponent<RMCSmoothCamera>().target).GetComponent<Rigidbody>();
+			Rigidbody ThePlayer=GetComponent<RMCSmoothCamera>().target.GetComponent<Rigidbody>();
 			ThePlayer.isKinematic=false; 
-			((Transform)GetComponent<RMCSmoothCamera>().target).GetComponent<CarDriver>().Door["DoorOpen"].speed=-1;
-			((Transform)GetComponent<RMCSmoothCamera>().target).GetComponent<CarDriver>().Door["DoorOpen"].time=((Transform)GetComponent<RMCSmoothCamera>().target).GetComponent<CarDriver>().Door["DoorOpen"].length;
-			((Transform)GetComponent<RMCSmoothCamera>().target).GetComponent<CarDriver>().Door.Play();
+			GetComponent<RMCSmoothCamera>().target.GetComponent<CarDriver>().Door["DoorOpen"].speed=-1;
+			GetComponent<RMCSmoothCamera>().target.GetComponent<CarDriver>().Door["DoorOpen"].time=GetComponent<RMCSmoothCamera>().target.GetComponent<CarDriver>().Door["DoorOpen"].length;
+			GetComponent<RMCSmoothCamera>().target.GetComponent<CarDriver>().Door.Play();
 			ShowNextPoint();//Show Next Point
 			Char_Num=0;//Reset All Characters
 			// TotalCharacters is cleared so the next pick-up stop counts only its own spawns.
@@ -271,11 +271,11 @@ public class Level : MonoBehaviour
 			if(CurrentCheckPoint+1>=CurrentCP.Count){//If Last Checkpoint Arrived
 				GetComponent<Play_Area>().GameWin();//Win The Game				
 			}else{
-			Rigidbody ThePlayer=((Transform)GetComponent<RMCSmoothCamera>().target).GetComponent<Rigidbody>();
+			Rigidbody ThePlayer=GetComponent<RMCSmoothCamera>().target.GetComponent<Rigidbody>();
 			ThePlayer.isKinematic=false; 
-			((Transform)GetComponent<RMCSmoothCamera>().target).GetComponent<CarDriver>().Door["DoorOpen"].speed=-1;
-			((Transform)GetComponent<RMCSmoothCamera>().target).GetComponent<CarDriver>().Door["DoorOpen"].time=((Transform)GetComponent<RMCSmoothCamera>().target).GetComponent<CarDriver>().Door["DoorOpen"].length;
-			((Transform)GetComponent<RMCSmoothCamera>().target).GetComponent<CarDriver>().Door.Play();				
+			GetComponent<RMCSmoothCamera>().target.GetComponent<CarDriver>().Door["DoorOpen"].speed=-1;
+			GetComponent<RMCSmoothCamera>().target.GetComponent<CarDriver>().Door["DoorOpen"].time=GetComponent<RMCSmoothCamera>().target.GetComponent<CarDriver>().Door["DoorOpen"].length;
+			GetComponent<RMCSmoothCamera>().target.GetComponent<CarDriver>().Door.Play();				
 			ShowNextPoint();
 			Char_Num=0;							
 			}				
