@@ -449,10 +449,10 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour {
 		double coins = args.Amount;
 		// The amount passes through its string form; a whole amount of 50 gives "50" and parses to
 		// 50.
-		int coinCount1 = int.Parse (coins.ToString ());
+		int coinCount = int.Parse (coins.ToString ());
 
 		// This overwrites GetCoins with the latest reward amount rather than adding to it.
-		PlayerPrefs.SetInt ("GetCoins", coinCount1);
+		PlayerPrefs.SetInt ("GetCoins", coinCount);
 		PlayerPrefs.SetInt("FreeCoinClick",12345);
 
 		if (PlayerPrefs.GetInt ("VideoClick") == 1) 
@@ -460,28 +460,28 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour {
 			// The key follows the seeded pattern, so MyBus 2 sets "2UnLock" to 1.
 			PlayerPrefs.SetInt (PlayerPrefs.GetInt ("MyBus") + "UnLock", 1);
 
-			GameObject cameraForcoins1 = GameObject.FindGameObjectWithTag ("MainCamera");
+			GameObject mainCamera = GameObject.FindGameObjectWithTag ("MainCamera");
 
-			if (cameraForcoins1) {
-				Choose_Bus shopAllCoins = cameraForcoins1.GetComponent<Choose_Bus> ();
+			if (mainCamera) {
+				Choose_Bus chooseBus = mainCamera.GetComponent<Choose_Bus> ();
 
-				if (shopAllCoins) {
+				if (chooseBus) {
 
-					shopAllCoins.Bus_Select ();
+					chooseBus.Bus_Select ();
 				}
 			}
 			PlayerPrefs.SetInt ("VideoClick", 123456);
 
 		} else if (PlayerPrefs.GetInt ("Continue") == 1)
 		{
-			GameObject cameraForcoins1 = GameObject.FindGameObjectWithTag ("MainCamera");
+			GameObject mainCamera = GameObject.FindGameObjectWithTag ("MainCamera");
 
-			if (cameraForcoins1) {
-				Play_Area shopAllCoins = cameraForcoins1.GetComponent<Play_Area> ();
+			if (mainCamera) {
+				Play_Area playArea = mainCamera.GetComponent<Play_Area> ();
 
-				if (shopAllCoins) {
+				if (playArea) {
 
-					shopAllCoins.Continue ();
+					playArea.Continue ();
 				}
 			}
 			PlayerPrefs.SetInt ("Continue", 123456);
@@ -490,11 +490,11 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour {
 		{
 			// Neither a bus unlock nor a continue was pending, so the reward goes to the coin
 			// total, e.g. 500 plus 50 gives 550.
-			int level = PlayerPrefs.GetInt ("Total_Coin");
+			int totalCoin = PlayerPrefs.GetInt ("Total_Coin");
 
-			level = level + coinCount1;
+			totalCoin = totalCoin + coinCount;
 
-			PlayerPrefs.SetInt ("Total_Coin", level);
+			PlayerPrefs.SetInt ("Total_Coin", totalCoin);
 		}
 	}
 }

@@ -42,11 +42,11 @@ public class JalrolixInApp : MonoBehaviour
 
 	void Bus_Select ()
 	{
-		GameObject cameraForcoins1 = GameObject.FindGameObjectWithTag ("MainCamera");
-		if (cameraForcoins1) {
-			Choose_Bus shop = cameraForcoins1.GetComponent<Choose_Bus> ();
-			if (shop) {
-				shop.Bus_Select ();
+		GameObject mainCamera = GameObject.FindGameObjectWithTag ("MainCamera");
+		if (mainCamera) {
+			Choose_Bus chooseBus = mainCamera.GetComponent<Choose_Bus> ();
+			if (chooseBus) {
+				chooseBus.Bus_Select ();
 			}
 		}
 	}
