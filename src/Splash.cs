@@ -70,9 +70,9 @@ public class Splash : MonoBehaviour {
         
 		Time.timeScale=1;
 
-		CoinBox.text=((PlayerPrefs.GetInt("Total_Coin")).ToString());
-		FreeCoinAlertText.text = ((PlayerPrefs.GetInt("GetCoins")).ToString());
-		Level_NoText.text = ((PlayerPrefs.GetInt("unlockLevel")).ToString());
+		CoinBox.text=PlayerPrefs.GetInt("Total_Coin").ToString();
+		FreeCoinAlertText.text = PlayerPrefs.GetInt("GetCoins").ToString();
+		Level_NoText.text = PlayerPrefs.GetInt("unlockLevel").ToString();
 
 		ControllerAlert.enabled=false;
 		ExitAlert.enabled=false;
@@ -189,7 +189,7 @@ public class Splash : MonoBehaviour {
 	void Update () 
 		{
 		// Refreshed every frame so coins granted while the menu is open show at once.
-		CoinBox.text=((PlayerPrefs.GetInt("Total_Coin")).ToString());
+		CoinBox.text=PlayerPrefs.GetInt("Total_Coin").ToString();
 		// Escape takes precedence, so a press made while it is held never closes the Facebook
 		// alert.
 		if(Input.GetKey(KeyCode.Escape))
@@ -407,7 +407,7 @@ public class Splash : MonoBehaviour {
 		public void FreeCoinAddClick() 
 				{
 					ClickSound();
-					FreeCoinAlertText.text = ((PlayerPrefs.GetInt("GetCoins")).ToString());
+					FreeCoinAlertText.text = PlayerPrefs.GetInt("GetCoins").ToString();
 					FreeCoinAlert.enabled=true; 
 
 				}
